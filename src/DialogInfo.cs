@@ -8,7 +8,8 @@ public delegate void OnSure();
 
 public enum OpenMessageType
 {
-    Exit
+    Exit,
+    SureandCancle
 }
 /// <summary>
 /// Settings for a confirm dialog: message, button labels and a callback per button.

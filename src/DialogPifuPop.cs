@@ -5,7 +5,8 @@ using UnityEngine.UI;
 
 public enum OpenMessageTypeSkin
 {
-    Exit
+    Exit,
+    SureandCancle
 }
 /// <summary>
 /// Same fields as DialogInfo; MessageBoxUISkin casts its argument to this type.

@@ -29,6 +29,10 @@ public class Welcom : MonoBehaviour {
         // Runs before Start while bt_home_music is still null, so this call finds the button,
         // shows it and adds the click listener once.
         getMusicBtnState();
+        // Looked up before any Start: ShowDialogScript's Start hides these buttons, and
+        // GameObject.Find does not find hidden objects.
+        hot_pifu = GameObject.Find("bt_hot_pifu");
+        bt_home_skins = GameObject.Find("bt_home_skins");
     }
 
     void Start() {
@@ -51,9 +55,7 @@ public class Welcom : MonoBehaviour {
             imgLogo.SetActive(false);
             // Hides the play image at once; OnVideoFinish fades it back in over 2 seconds.
             image.GetComponentInChildren<Graphic>().CrossFadeAlpha(0, 0, false);
-            hot_pifu = GameObject.Find("bt_hot_pifu");
             hot_pifu.SetActive(false);
-            bt_home_skins = GameObject.Find("bt_home_skins");
             bt_home_skins.SetActive(false);
             bt_home_music = GameObject.Find("bt_home_music");
             bt_home_music.SetActive(false);
