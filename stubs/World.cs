@@ -345,7 +345,7 @@ namespace StubEngine
                 bool engineType = type.Assembly == typeof(World).Assembly;
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsInitOnly || f.IsNotSerialized || (!engineType && !f.IsPublic)) continue;
+                    if (f.IsInitOnly || (!engineType && !f.IsPublic)) continue;
                     object value = f.GetValue(from);
                     if (value is Delegate || value is UnityEngine.Events.UnityEvent || (value is System.Collections.IEnumerable && !(value is string) && !(value is Array))) continue;
                     if (value is Array array) value = array.Clone();
