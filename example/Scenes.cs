@@ -196,10 +196,11 @@ public static class Scenes
         Obj("Imagefail", main.DialogFail, typeof(Animator), typeof(Image)).tag = "GameController";
         GameObject failButton = Obj("failButton", main.DialogFail);
         failButton.tag = "GameController";
+        // RestartGame hides only the fail dialog, so restart is the fail dialog's and next the success one's.
+        Btn("restart", failButton, click.OnRestart, typeof(Image));
+        Btn("next", main.DialogSuccess, click.OnNext, typeof(Image));
         foreach (GameObject dialog in new[] { main.DialogSuccess, failButton })
         {
-            Btn("restart", dialog, click.OnRestart, typeof(Image));
-            if (dialog == main.DialogSuccess) Btn("next", dialog, click.OnNext, typeof(Image));
             Btn("home", dialog, click.OnHome, typeof(Image));
             Btn("level", dialog, click.OnSelectLevel, typeof(Image));
         }

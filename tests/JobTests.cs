@@ -209,7 +209,7 @@ public class JobTests : GameTest
         PlayLevel(2);
         TapAt(5, 21);
         Wait(3.3f);
-        Click("DialogSuccess/restart");
+        Click("DialogSuccess/next");
         Assert.Equal("skin/3-1", SpriteOf("Canvas_ShowSkinNext/next_ball1"));
         Assert.Equal("0/2 GET", Text("Button_Ads_Bt/text_new_use"));
         Assert.Null(Find("Canvas_ShowSkinNext/shutdown_bt"));
@@ -220,22 +220,22 @@ public class JobTests : GameTest
         Assert.Equal("pop_new_skin_use", SpriteOf("Button_Ads_Bt"));
         Click("Button_Ads_Bt");
         Assert.Equal(3, BallBean.GetSkin());
-        Assert.Null(Find("Canvas_ShowSkinNext"));
-
-        TapAt(5, 21);
-        Assert.Equal("skin/3-1", Find("0", 2).GetComponent<SpriteRenderer>().sprite.name);
-        Wait(3.3f);
-        Assert.True(Main.IsGameSuccess());
-        Click("DialogSuccess/next");
-        Assert.Equal("2/3 GET", Text("Button_Ads_Bt/text_new_use"));
-        Wait(2.1f);
-        Click("Canvas_ShowSkinNext/shutdown_bt");
         Wait(0.1f);
         Assert.Equal("Level 3", Text("txtLevel"));
 
         TapAt(5, 6);
-        Wait(0.1f);
-        Click("failButton/level");
+        Wait(2.5f);
+        Click("failButton/restart");
+        Assert.Equal("2/3 GET", Text("Button_Ads_Bt/text_new_use"));
+        Wait(2.1f);
+        Click("Canvas_ShowSkinNext/shutdown_bt");
+        Assert.Null(Find("DialogFail"));
+        TapAt(5, 21, 37);
+        Assert.Equal("skin/3-1", Find("0").GetComponent<SpriteRenderer>().sprite.name);
+        Wait(3.3f);
+        Assert.True(Main.IsGameSuccess());
+
+        Click("DialogSuccess/level");
         Wait(0.1f);
         Assert.Equal("LevelScrollViewScene", Scene);
         Click("NguiLevelUnLock(Clone)", 3);
@@ -320,7 +320,7 @@ public class JobTests : GameTest
         Assert.Equal(1, BallBean.GetSkin());
 
         PlayerPrefs.SetInt("ADCount", 2);
-        Click("DialogSuccess/restart");
+        Click("DialogSuccess/next");
         Click("Button_Ads_Bt");
         ClickChild(Popup(4), "Button_Right");
         Assert.Equal(4, BallBean.GetSkin());
