@@ -26,9 +26,9 @@ public static class Program
                 case "wait": World.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
                 case "look": Look(); break;
                 case "click":
-                    int n = 1;
-                    if (words.Length > 2 && int.TryParse(words[words.Length - 1], out n)) words = words.Take(words.Length - 1).ToArray();
-                    else n = 1;
+                    int n;
+                    if (words.Length < 3 || !int.TryParse(words[words.Length - 1], out n)) n = 1;
+                    else words = words.Take(words.Length - 1).ToArray();
                     string name = string.Join(" ", words.Skip(1));
                     GameObject target = Scenes.Find(name, n);
                     if (target == null) Console.WriteLine("no active object " + name + (n > 1 ? " " + n : ""));

@@ -2,6 +2,8 @@
 // math, time, input, prefs, resources, camera, renderers, 2D physics, audio and animator. It keeps
 // the state that the game's scripts set so that it can be read back; it renders nothing. The
 // frame loop, scene loading and object copying that the engine itself runs are in World.cs.
+// Simplified: a transform's world position is its parent's plus its local one (a parent's rotation
+// and scale are not applied), and only circle colliders collide.
 using System;
 using System.Collections.Generic;
 using System.IO;

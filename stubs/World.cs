@@ -238,12 +238,7 @@ namespace StubEngine
         }
         static void EndOfFrame()
         {
-            while (toDestroy.Count > 0)
-            {
-                Object next = toDestroy[0];
-                toDestroy.RemoveAt(0);
-                DestroyNow(next);
-            }
+            FlushDestroyed();
             if (pendingScene == null) return;
             string scene = pendingScene;
             pendingScene = null;
@@ -251,11 +246,20 @@ namespace StubEngine
             {
                 if (!root.persistent) DestroyNow(root);
             }
-            while (toDestroy.Count > 0) { DestroyNow(toDestroy[0]); toDestroy.RemoveAt(0); }
+            FlushDestroyed();
             Loading = true;
             try { SceneManager.Loaded(scene); }
             finally { Loading = false; }
             foreach (GameObject root in roots.ToArray()) AwakeTree(root);
+        }
+        static void FlushDestroyed()
+        {
+            while (toDestroy.Count > 0)
+            {
+                Object next = toDestroy[0];
+                toDestroy.RemoveAt(0);
+                DestroyNow(next);
+            }
         }
         internal static void LoadScene(string name) { pendingScene = name; }
 
