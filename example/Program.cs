@@ -30,7 +30,7 @@ public static class Program
                     if (words.Length < 3 || !int.TryParse(words[words.Length - 1], out n)) n = 1;
                     else words = words.Take(words.Length - 1).ToArray();
                     string name = string.Join(" ", words.Skip(1));
-                    GameObject target = Scenes.Find(name, n);
+                    GameObject target = World.Find(name, n);
                     if (target == null) Console.WriteLine("no active object " + name + (n > 1 ? " " + n : ""));
                     else World.Click(target);
                     break;

@@ -34,20 +34,6 @@ public static class Scenes
         World.Step();
     }
 
-    /// <summary>The Nth active object (from 1, in scene order) with that name or "parent/child" path.</summary>
-    public static GameObject Find(string path, int n = 1)
-    {
-        string[] parts = path.Split('/');
-        foreach (GameObject go in World.SceneObjects(true))
-        {
-            Transform t = go.transform;
-            int i = parts.Length - 1;
-            while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
-            if (i < 0 && --n == 0) return go;
-        }
-        return null;
-    }
-
     static GameObject Obj(string name, GameObject parent, params Type[] components)
     {
         GameObject go = new GameObject(name, typeof(RectTransform));

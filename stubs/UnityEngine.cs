@@ -132,18 +132,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { World.SendMessage(this, methodName, value, true); }
 
         /// <summary>An active object by name, or by a "parent/child" path matched from the end.</summary>
-        public static GameObject Find(string name)
-        {
-            string[] path = name.Split('/');
-            foreach (GameObject go in World.SceneObjects(true))
-            {
-                Transform t = go.transform;
-                int i = path.Length - 1;
-                while (i >= 0 && t != null && t.name == path[i]) { t = t.parent; i--; }
-                if (i < 0) return go;
-            }
-            return null;
-        }
+        public static GameObject Find(string name) { return World.Find(name, 1); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return World.SceneObjects(true).FindAll(go => go.tag == tag).ToArray();

@@ -46,6 +46,19 @@ namespace StubEngine
             foreach (GameObject root in roots.ToArray()) Walk(root, activeOnly, all);
             return all;
         }
+        /// <summary>The Nth active object (from 1, in scene order) with that name or "parent/child" path.</summary>
+        public static GameObject Find(string path, int n)
+        {
+            string[] parts = path.Split('/');
+            foreach (GameObject go in SceneObjects(true))
+            {
+                Transform t = go.transform;
+                int i = parts.Length - 1;
+                while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
+                if (i < 0 && --n == 0) return go;
+            }
+            return null;
+        }
         static void Walk(GameObject go, bool activeOnly, List<GameObject> all)
         {
             if (go.destroyed || (activeOnly && !go.activeSelf)) return;

@@ -55,7 +55,7 @@ public abstract class GameTest : IDisposable
 
     protected static void Wait(float seconds) { World.Run(seconds); }
     protected static void Frames(int count) { for (int i = 0; i < count; i++) World.Step(); }
-    protected static GameObject Find(string path, int n = 1) { return Scenes.Find(path, n); }
+    protected static GameObject Find(string path, int n = 1) { return World.Find(path, n); }
     protected static void Click(string path, int n = 1)
     {
         GameObject target = Find(path, n);
