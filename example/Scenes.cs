@@ -1,6 +1,6 @@
 // Stands in for the game's Unity scenes and prefabs, which are engine assets and not written as
 // files: on SceneManager.sceneLoaded it builds the named scene with the objects, components, public
-// fields and button wiring that the scripts look up (../shared/scenes.md), and it registers the
+// fields and button wiring that the scripts look up, and it registers the
 // prefabs that the scripts load from Resources. The start program and the tests both use it.
 using System;
 using System.Collections.Generic;
