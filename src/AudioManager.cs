@@ -77,7 +77,9 @@ public class AudioManager : MonoBehaviour
         Sound sound;
         if (musics.TryGetValue(name, out sound))
         {
-            sound.source.Stop();
+            // A sound that played to its end has already finished and let go of its source.
+            if (sound.source != null)
+                sound.source.Stop();
             sound.Finish();
             musics.Remove(name);
         }

@@ -154,9 +154,7 @@ public class GameUtils : MonoBehaviour
                     }
                     else if (type == TYPE_SKIN_HOT)
                     {
-                        // Unlike the other types this uses >=, so the popup repeats on every call
-                        // once the threshold is reached.
-                        if (PlayerPrefs.GetInt("7", 0) >= item.need_count)
+                        if (PlayerPrefs.GetInt("7", 0) == item.need_count)
                         {
                             showNewADSDialog(item);
                         }

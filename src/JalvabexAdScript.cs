@@ -75,8 +75,8 @@ public class JalvabexAdScript : MonoBehaviour {
 	public static string ads_key_1014_Android = "YOUR_AD_KEY_1014_ANDROID";
 
 	/// <summary>
-	/// Holds only the latest callback. It is not reset after success, so any later successful
-	/// result, including one from ShowAd or the banner methods, runs it again.
+	/// Holds only the latest callback. It is cleared when a successful result runs it, so a later
+	/// result from ShowAd or the banner methods does not run it again.
 	/// </summary>
 	private Action callbackAction;
 	// Use this for initialization
@@ -106,7 +106,9 @@ public class JalvabexAdScript : MonoBehaviour {
 			AdCountAdd();
 			GameUtils.Instance().showGetNewPopWindow(GameUtils.TYPE_COUNT_ADS,0);
 			if(callbackAction!=null){
-				callbackAction();
+				Action callback = callbackAction;
+				callbackAction = null;
+				callback();
 			}
 			Dictionary<string,object> parmar = new  Dictionary<string,object>();
 			parmar.Add("DEVICE_ID",TalkingDataGA.GetDeviceId());
@@ -135,9 +137,8 @@ public class JalvabexAdScript : MonoBehaviour {
 	/// <param name="gameObject">gameObject</param>
 	/// <param name="method">method</param>
 	public void ShowAdWithParams(string gameObject,string method,string data,string adkey){
-		// On iOS the adkey argument is not passed on; the native call gets a fixed key.
 		if(Application.platform==RuntimePlatform.IPhonePlayer){
-			showAd(gameObject, method, data, "YOUR_AD_KEY_1001_IOS");
+			showAd(gameObject, method, data, adkey);
 		}else if(Application.platform==RuntimePlatform.Android){
 			// The method names used with currentActivity must match methods on the Android
 			// activity.

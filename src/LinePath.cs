@@ -86,8 +86,14 @@ public class LinePath : MonoBehaviour
     /// </summary>
     void OnPostRender()
     {
-        line = gameObject.AddComponent<LineRenderer>();
-        line.material = new Material(Shader.Find("Particles/Additive"));
+        // The object holds one renderer already (Start's square), so the line gets a child of its
+        // own, made once with its material.
+        if (line == null)
+        {
+            line = new GameObject("line").AddComponent<LineRenderer>();
+            line.transform.SetParent(transform);
+            line.material = new Material(Shader.Find("Particles/Additive"));
+        }
         line.positionCount = 2;
         line.startColor = Color.yellow;
         line.endColor = Color.red;

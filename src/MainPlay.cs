@@ -181,7 +181,7 @@ public class MainPlay : MonoBehaviour
     void Update()
     {
         //如果游戏已经结束或者判定结束，点击暂停不再响应
-        if (!IsGameOver() && !IsGameSuccess() && Input.GetMouseButtonDown(0) && !isGuiding())
+        if (!IsGameOver() && !IsGameSuccess() && !IsGamePause() && Input.GetMouseButtonDown(0) && !isGuiding())
         {
             OnTapClick();
         }
@@ -749,7 +749,7 @@ public class MainPlay : MonoBehaviour
         // The old black circle track is replaced only when start balls are drawn.
         if (lineRendererCurrent != null  && isStartBall)
         {       
-            Destroy(lineRendererCurrent);
+            Destroy(lineRendererCurrent.gameObject);
         }
 
         if(currentVectorLine != null)

@@ -86,6 +86,7 @@ public class MessageBoxUISkin
         {
             Debug.Log("进来了");
             m_cancelBtn.GetComponent<Image>().sprite = Resources.Load("ads_get_bg1", typeof(Sprite)) as Sprite;
+            m_cancelBtn.onClick.RemoveListener(OnCancelClick);
             m_cancelBtn.onClick.AddListener(OnCancelClick);
         }
         Debug.Log("广告播放成功，计数清0" + sArray[1] + ":" + JalvabexAdScript.GetActiveAdCount("7"));

@@ -11,9 +11,8 @@ public class SelectAllLevelControl : MonoBehaviour
     {
         // Replaces any object set in the Inspector with the scene object named "bt_second".
         imagBackGridView = GameObject.Find("bt_second");
-        // Resources.Load takes a path relative to a Resources folder, so a path that starts with
-        // "Assets/" returns null here.
-        image.overrideSprite = Resources.Load("Assets/resources/bg_sun_1", typeof(Sprite)) as Sprite;
+        // Resources.Load takes a path relative to a Resources folder.
+        image.overrideSprite = Resources.Load("bg_sun_1", typeof(Sprite)) as Sprite;
         image.color = Color.red;
 
     }

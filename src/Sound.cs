@@ -75,7 +75,7 @@ public class Sound
             // next Update.
             source.loop = loop;
         }
-        if (finished && isFinishing)
+        if (finished && !isFinishing)
         {
             Finish();
         }

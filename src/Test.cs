@@ -25,7 +25,6 @@ public class Test : MonoBehaviour
             // (2,1,0), (4,1,0).
             nextSpanPosition = new Vector3(nextSpanPosition.x + 2, nextSpanPosition.y  , 0);
             gambj.layer = 8;
-            NGUITools.AddChild(tableGrid.gameObject, gambj);
         }
 
     }

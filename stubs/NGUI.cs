@@ -1,5 +1,5 @@
 // Stand-in for the NGUI widgets that the scripts use: labels, textures, sprites, panels, the click
-// listener (an NGUI click is an OnClick message to the clicked object) and two NGUITools helpers.
+// listener (an NGUI click is an OnClick message to the clicked object) and NGUITools.DestroyChildren.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour { }
@@ -54,16 +54,5 @@ public static class NGUITools
             child.transform.parent = null;
             Object.Destroy(child);
         }
-    }
-
-    /// <summary>A copy of the prefab as a child of parent, at its origin, on its layer.</summary>
-    public static GameObject AddChild(GameObject parent, GameObject prefab)
-    {
-        GameObject go = Object.Instantiate(prefab, parent.transform);
-        go.transform.localPosition = Vector3.zero;
-        go.transform.rotation = Quaternion.identity;
-        go.transform.localScale = Vector3.one;
-        go.layer = parent.layer;
-        return go;
     }
 }

@@ -261,6 +261,12 @@ public class JobTests : GameTest
         Click("resume");
         Wait(3.3f);
         Assert.True(Main.IsGameSuccess());
+
+        PlayLevel(2);
+        TapAt(5);
+        Click("pause");
+        World.Tap();
+        Assert.Null(Find("1"));
     }
 
     [Fact]
@@ -304,6 +310,10 @@ public class JobTests : GameTest
         }
         Assert.True(Reported("OnEvent ADS_POINT_ads_key_1001"));
         Assert.Single(Log.ToString().Split('\n'), line => line.StartsWith("广告播放成功"));
+
+        Main.showAd();
+        Find("ADController").GetComponent<JalvabexAdScript>().ShowAd();
+        Assert.Equal(2, Log.ToString().Split('\n').Count(line => line.StartsWith("广告播放成功")));
     }
 
     [Fact]
@@ -324,6 +334,13 @@ public class JobTests : GameTest
         Click("Button_Ads_Bt");
         ClickChild(Popup(4), "Button_Right");
         Assert.Equal(4, BallBean.GetSkin());
+
+        int used = 0;
+        MessageBoxUISkin hot = new MessageBoxUISkin(new DialogPifuPop { onCancel = () => used++ }, Resources.Load<Data.ItemManager>("DataAssets/Item").dataArray[6]);
+        PlayerPrefs.SetInt("7", 5);
+        hot.ADCallBack();
+        ClickChild(Popup(7), "Button_Right");
+        Assert.Equal(1, used);
     }
 
     [Fact]
@@ -343,6 +360,14 @@ public class JobTests : GameTest
 
         Click("DialogSuccess/home");
         Assert.Empty(AudioManager.Instance.GetComponentsInChildren<AudioSource>());
+
+        AudioClip tick = new AudioClip { name = "tick", samples = 100 };
+        AudioManager.Instance.PlayMusic("tick", tick, false);
+        Assert.Single(AudioManager.Instance.GetComponentsInChildren<AudioSource>()).timeSamples = 100;
+        Frames(1);
+        Assert.Empty(AudioManager.Instance.GetComponentsInChildren<AudioSource>());
+        AudioManager.Instance.PlayMusic("tick", tick, false);
+        Assert.True(Assert.Single(AudioManager.Instance.GetComponentsInChildren<AudioSource>()).isPlaying);
     }
     static IEnumerable<AudioSource> Playing()
     {
@@ -380,6 +405,13 @@ public class JobTests : GameTest
             Assert.Equal(line.GetPosition(0), line.GetPosition(4));
             Assert.Equal(0.01f, line.startWidth);
         }
+
+        fresh.SendMessage("OnPostRender");
+        fresh.SendMessage("OnPostRender");
+        LineRenderer[] lines = fresh.GetComponentsInChildren<LineRenderer>();
+        Assert.Equal(2, lines.Length);
+        Assert.Equal(5, lines[0].positionCount);
+        Assert.Equal(new Vector3(0, 5), lines[1].GetPosition(1));
     }
 
     class NumberCell : ListViewCell
@@ -437,11 +469,11 @@ public class JobTests : GameTest
 
         Assert.True(table.GetComponent<UITable>().repositionNow);
         Assert.Same(scroll.GetComponent<UIScrollView>(), test.scrollView);
-        Assert.Equal(6, table.transform.childCount);
+        Assert.Equal(3, table.transform.childCount);
         Assert.Equal(new Vector3(0, 1, 5), table.transform.GetChild(0).position);
-        Assert.Equal(new Vector3(2, 1, 0), table.transform.GetChild(2).position);
-        Assert.Equal(new Vector3(4, 1, 0), table.transform.GetChild(4).position);
-        Assert.Equal(8, table.transform.GetChild(4).gameObject.layer);
+        Assert.Equal(new Vector3(2, 1, 0), table.transform.GetChild(1).position);
+        Assert.Equal(new Vector3(4, 1, 0), table.transform.GetChild(2).position);
+        Assert.Equal(8, table.transform.GetChild(2).gameObject.layer);
     }
 
     [Fact]
@@ -476,5 +508,6 @@ public class JobTests : GameTest
         new GameObject("select", typeof(SelectAllLevelControl)).GetComponent<SelectAllLevelControl>().image = tinted;
         Frames(1);
         Assert.Equal(Color.red, tinted.color);
+        Assert.Equal("bg_sun_1", tinted.overrideSprite.name);
     }
 }

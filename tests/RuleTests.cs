@@ -70,11 +70,13 @@ public class RuleTests : GameTest
         PlayerPrefs.SetInt("7", 4);
         utils.showGetNewPopWindow(GameUtils.TYPE_SKIN_HOT, 0);
         Assert.Null(Popup(7));
+        PlayerPrefs.SetInt("7", 5);
+        utils.showGetNewPopWindow(GameUtils.TYPE_SKIN_HOT, 0);
+        Assert.NotNull(Popup(7));
         PlayerPrefs.SetInt("7", 6);
         utils.showGetNewPopWindow(GameUtils.TYPE_SKIN_HOT, 0);
-        utils.showGetNewPopWindow(GameUtils.TYPE_SKIN_HOT, 0);
-        Assert.Equal(5, Count("ads_pop_new_skin(Clone)"));
-        Assert.Equal(5, PlayerPrefs.GetInt("COUNT_NEW_SKIN"));
+        Assert.Equal(4, Count("ads_pop_new_skin(Clone)"));
+        Assert.Equal(4, PlayerPrefs.GetInt("COUNT_NEW_SKIN"));
         Assert.True(Reported("OnEvent 解锁皮肤5"));
     }
 
