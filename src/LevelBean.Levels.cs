@@ -6,7 +6,7 @@ public partial class LevelBean
     /// <summary>
     /// 关卡布局：72关，之后依次重复。坐标是9个单位宽的布局单位，由BallBean缩放
     /// </summary>
-    void setLeve(int level)
+    void setLevel(int level)
     {
         Levelid = level;
         listBall = new List<BallBean>();

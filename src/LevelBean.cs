@@ -7,7 +7,7 @@ public partial class LevelBean  {
 	private int levelid;
 
 	//是否解锁
-	private bool Unlock;
+	private bool unlock;
 
 	//关卡共有多少球
 	private int levelCountBall;
@@ -21,7 +21,7 @@ public partial class LevelBean  {
 	
 	public LevelBean(int level){
 		
-		setLeve(level);
+		setLevel(level);
 	}
 	public void SaveLevelMax(int level){
 		// Only a strictly higher level is stored, so the popup and both events fire once per new
@@ -54,15 +54,15 @@ public partial class LevelBean  {
 
 
 
-	public bool Unlock1
+	public bool Unlock
 	{
 		get
 		{
-			return Unlock;
+			return unlock;
 		}
 		set
 		{
-			Unlock = value;
+			unlock = value;
 		}			
 	}
 	

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public partial class LevelBean
 {
-    public void DrwaLinePath(LineRenderer lineRenderer)
+    public void DrawLinePath(LineRenderer lineRenderer)
     {
     }
 
