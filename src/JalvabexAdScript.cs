@@ -110,16 +110,16 @@ public class JalvabexAdScript : MonoBehaviour {
 				callbackAction = null;
 				callback();
 			}
-			Dictionary<string,object> parmar = new  Dictionary<string,object>();
-			parmar.Add("DEVICE_ID",TalkingDataGA.GetDeviceId());
-			TalkingDataGA.OnEvent("GAME_ADS_SUCCESS",parmar);
+			Dictionary<string,object> parameters = new  Dictionary<string,object>();
+			parameters.Add("DEVICE_ID",TalkingDataGA.GetDeviceId());
+			TalkingDataGA.OnEvent("GAME_ADS_SUCCESS",parameters);
 		}
 	}
 	/// <summary>
 	/// 显示广告，调用该方法，可获取到点击广告的结果，并且可以设置点击广告播放完毕后的回调
 	/// </summary>
 	/// <param name="callback">Callback.</param>
-	public void ShowAdWithCallbakk(Action callback){
+	public void ShowAdWithCallback(Action callback){
 		callbackAction = callback;
 		ShowAdWithParams(this.gameObject.name, "JalvabexAdCallback", "1", "YOUR_REWARD_AD_KEY");
 	}
@@ -127,7 +127,7 @@ public class JalvabexAdScript : MonoBehaviour {
 	/// 显示广告，调用该方法，可获取到点击广告的结果，并且可以设置点击广告播放完毕后的回调
 	/// </summary>
 	/// <param name="callback">Callback.</param>
-	public void ShowAdWithCallbakk(Action callback,string adskey){
+	public void ShowAdWithCallback(Action callback,string adskey){
 		callbackAction = callback;
 		ShowAdWithParams(this.gameObject.name, "JalvabexAdCallback", "1", adskey);
 	}
@@ -228,9 +228,9 @@ public class JalvabexAdScript : MonoBehaviour {
 		print("unity-->这里是支付状态--->"+status);
 		if(status.Equals("1")){
 			//统计支付成功的信息
-			Dictionary<string,object> parmar = new Dictionary<string,object>();
-			parmar.Add("DEVICE_ID",TalkingDataGA.GetDeviceId());
-			TalkingDataGA.OnEvent("PAY_NO_ADS",parmar);
+			Dictionary<string,object> parameters = new Dictionary<string,object>();
+			parameters.Add("DEVICE_ID",TalkingDataGA.GetDeviceId());
+			TalkingDataGA.OnEvent("PAY_NO_ADS",parameters);
 
 			// The order id has the form "<deviceId>_<seconds>", so two successes in the same
 			// second produce the same id.
@@ -241,24 +241,22 @@ public class JalvabexAdScript : MonoBehaviour {
 				TDGAVirtualCurrency.OnChargeRequest(orderId,"苹果去广告付费",18,"CNY",18,"ApplePay");
 				TDGAVirtualCurrency.OnChargeSuccess(orderId);
 
-				string eventNames1 = "af_level_achieved";
 				Dictionary<string, string> eventValues = new Dictionary<string, string>();
 				eventValues.Add ("af_content_id", TalkingDataGA.GetDeviceId());
 				eventValues.Add ("af_content_type", "category_ios");
 				eventValues.Add ("af_revenue", "2.99");
 				eventValues.Add ("af_currency", "USD");
-				AppsFlyer.trackRichEvent (eventNames1, eventValues);
+				AppsFlyer.trackRichEvent ("af_level_achieved", eventValues);
 			}else{
 				TDGAVirtualCurrency.OnChargeRequest(orderId,"Google去广告付费",18,"CNY",18,"GooglePay");
 				TDGAVirtualCurrency.OnChargeSuccess(orderId);
 
-				string eventNames2 = "af_level_achieved";
-				Dictionary<string, string> eventValues2 = new Dictionary<string, string>();
-				eventValues2.Add ("af_content_id", TalkingDataGA.GetDeviceId());
-				eventValues2.Add ("af_content_type", "category_android");
-				eventValues2.Add ("af_revenue", "2.99");
-				eventValues2.Add ("af_currency", "USD");
-				AppsFlyer.trackRichEvent (eventNames2, eventValues2);
+				Dictionary<string, string> eventValues = new Dictionary<string, string>();
+				eventValues.Add ("af_content_id", TalkingDataGA.GetDeviceId());
+				eventValues.Add ("af_content_type", "category_android");
+				eventValues.Add ("af_revenue", "2.99");
+				eventValues.Add ("af_currency", "USD");
+				AppsFlyer.trackRichEvent ("af_level_achieved", eventValues);
 			}
 			// The home buttons are only refreshed when that instance exists; otherwise the
 			// purchase is still reported.

@@ -508,13 +508,13 @@ public class MainPlay : MonoBehaviour
 
         if (Application.platform == RuntimePlatform.Android)
         {
-            adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1001_Android);
+            adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1001_Android);
             pointKey = "ads_key_1001_Android";
             dict.Add("PLATFORM", "Android");
         }
         else
         {
-            adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1001);
+            adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1001);
             pointKey = "ads_key_1001";
             dict.Add("PLATFORM", "IOS");
         }

@@ -44,7 +44,7 @@ public class MessageBoxUI
         {
             m_dialogInfo.onSure();
         }
-        adScript.ShowAdWithCallbakk(ADCallBack);
+        adScript.ShowAdWithCallback(ADCallBack);
     }
 
     void OnCancelClick()

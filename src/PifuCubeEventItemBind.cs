@@ -242,67 +242,67 @@ public class PifuCubeEventItemBind : MonoBehaviour {
             // key.
             if (iteminfo.default_lock_text_en.Equals("moon sun")) {
                 adKey = "ads_key_1002_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1002_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1002_Android);
             }
             else if (iteminfo.default_lock_text_en.Equals("hat"))
             {
                 adKey = "ads_key_1003_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1003_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1003_Android);
             }
             else if (iteminfo.default_lock_text_en.Equals("cookies"))
             {
                 adKey = "ads_key_1004_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1004_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1004_Android);
             }
             else if (iteminfo.default_lock_text_en.Equals("batman"))
             {
                 adKey = "ads_key_1005_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1005_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1005_Android);
             }
             else if (iteminfo.default_lock_text_en.Equals("car"))
             {
                 adKey = "ads_key_1006_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1006_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1006_Android);
             }
             else if (iteminfo.default_lock_text_en.Equals("fruit"))
             {
                 adKey = "ads_key_1007_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1007_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1007_Android);
             }
             else if (iteminfo.default_lock_text_en.Equals("Christmas"))
             {
                 adKey = "ads_key_1008_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1008_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1008_Android);
             }
             else if (iteminfo.default_lock_text_en.Equals("cat&dog"))
             {
                 adKey = "ads_key_1009_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1009_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1009_Android);
             }
             else if (iteminfo.default_lock_text_en.Equals("penguin"))
             {
                 adKey = "ads_key_1010_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1010_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1010_Android);
             }
             else if (iteminfo.default_lock_text_en.Equals("mushroom"))
             {
                 adKey = "ads_key_1011_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1011_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1011_Android);
             }
             else if (iteminfo.default_lock_text_en.Equals("monkey"))
             {
                 adKey = "ads_key_1012_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1012_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1012_Android);
             }
             else if (iteminfo.default_lock_text_en.Equals("robot"))
             {
                 adKey = "ads_key_1013_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1013_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1013_Android);
             }
             else
             {
                 adKey = "ads_key_1003_Android";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1003_Android);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1003_Android);
             }
         }
         else {
@@ -310,67 +310,67 @@ public class PifuCubeEventItemBind : MonoBehaviour {
             if (iteminfo.default_lock_text_en.Equals("moon sun"))
             {
                 adKey = "ads_key_1002";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1002);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1002);
             }
             else if (iteminfo.default_lock_text_en.Equals("hat"))
             {
                 adKey = "ads_key_1003";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1003);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1003);
             }
             else if (iteminfo.default_lock_text_en.Equals("cookies"))
             {
                 adKey = "ads_key_1004";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1004);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1004);
             }
             else if (iteminfo.default_lock_text_en.Equals("batman"))
             {
                 adKey = "ads_key_1005";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1005);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1005);
             }
             else if (iteminfo.default_lock_text_en.Equals("car"))
             {
                 adKey = "ads_key_1006";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1006);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1006);
             }
             else if (iteminfo.default_lock_text_en.Equals("fruit"))
             {
                 adKey = "ads_key_1007";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1007);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1007);
             }
             else if (iteminfo.default_lock_text_en.Equals("Christmas"))
             {
                 adKey = "ads_key_1008";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1008);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1008);
             }
             else if (iteminfo.default_lock_text_en.Equals("cat&dog"))
             {
                 adKey = "ads_key_1009";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1009);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1009);
             }
             else if (iteminfo.default_lock_text_en.Equals("penguin"))
             {
                 adKey = "ads_key_1010";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1010);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1010);
             }
             else if (iteminfo.default_lock_text_en.Equals("mushroom"))
             {
                 adKey = "ads_key_1011";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1011);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1011);
             }
             else if (iteminfo.default_lock_text_en.Equals("monkey"))
             {
                 adKey = "ads_key_1012";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1012);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1012);
             }
             else if (iteminfo.default_lock_text_en.Equals("robot"))
             {
                 adKey = "ads_key_1013";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1013);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1013);
             }
             else
             {
                 adKey = "ads_key_1003";
-                adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1003);
+                adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1003);
             }
         }
         

@@ -104,10 +104,10 @@ public class PopManager : MonoBehaviour
         Debug.Log("点击了2");
         if (Application.platform == RuntimePlatform.Android)
         {
-            adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1014_Android);
+            adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1014_Android);
         }
         else {
-            adScript.ShowAdWithCallbakk(ADCallBack, JalvabexAdScript.ads_key_1014);
+            adScript.ShowAdWithCallback(ADCallBack, JalvabexAdScript.ads_key_1014);
         }
 
 
