@@ -260,8 +260,8 @@ public class JalvabexAdScript : MonoBehaviour {
 			}
 			// The home buttons are only refreshed when that instance exists; otherwise the
 			// purchase is still reported.
-			if(Welcom.inscance!=null)
-				Welcom.inscance.showBtView();
+			if(Welcom.instance!=null)
+				Welcom.instance.showBtView();
 		}
 	}
 

@@ -64,7 +64,7 @@ public class MessageBoxUI
         if (JalvabexAdScript.GetActiveAdCount("7") >= 5)
         {
             GameUtils.Instance().showGetNewPopWindow(GameUtils.TYPE_SKIN_HOT, 0);
-            Welcom.inscance.showBtView();
+            Welcom.instance.showBtView();
         }
     }
 }

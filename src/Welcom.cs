@@ -22,7 +22,7 @@ public class Welcom : MonoBehaviour {
     public static bool isMusic = true;
     GameObject hot_pifu;
     GameObject bt_home_skins;
-    public static Welcom inscance;
+    public static Welcom instance;
     GameObject bt_home_music;
     void Awake() {
         Debug.Log("awake");
@@ -36,13 +36,13 @@ public class Welcom : MonoBehaviour {
     }
 
     void Start() {
-        inscance = this;
+        instance = this;
         TalkingDataGA.OnStart("YOUR_TALKINGDATA_APP_ID", "TAP_CHANNEL_1003");
         Debug.Log("Unity SDK  init completed ");
         initAppFlyer();
-        Dictionary<string, System.Object> missionCost = new Dictionary<string, System.Object>();
-        missionCost.Add("DEVICE_ID", TalkingDataGA.GetDeviceId());
-        TalkingDataGA.OnEvent("START_UP", missionCost);
+        Dictionary<string, System.Object> parameters = new Dictionary<string, System.Object>();
+        parameters.Add("DEVICE_ID", TalkingDataGA.GetDeviceId());
+        TalkingDataGA.OnEvent("START_UP", parameters);
         // The device ID doubles as an anonymous account ID.
         TDGAAccount account = TDGAAccount.SetAccount(TalkingDataGA.GetDeviceId());
         account.SetAccountType(AccountType.ANONYMOUS);
