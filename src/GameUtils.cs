@@ -177,15 +177,15 @@ public class GameUtils : MonoBehaviour
             onSure = TestSure
         },item);
         // The analytics event name includes the item name, so each skin counts as its own event.
-        Dictionary<string, object> paramss = new Dictionary<string, object>();
-        paramss.Add("DEVICE_ID", TalkingDataGA.GetDeviceId());
-        paramss.Add("ITEM_POSITION", item.itemId);
-        TalkingDataGA.OnEvent("解锁"+item.itemName, paramss);
-        Dictionary<string, object> paramss2 = new Dictionary<string, object>();
-        paramss2.Add("DEVICE_ID", TalkingDataGA.GetDeviceId());
+        Dictionary<string, object> parameters = new Dictionary<string, object>();
+        parameters.Add("DEVICE_ID", TalkingDataGA.GetDeviceId());
+        parameters.Add("ITEM_POSITION", item.itemId);
+        TalkingDataGA.OnEvent("解锁"+item.itemName, parameters);
+        Dictionary<string, object> countParameters = new Dictionary<string, object>();
+        countParameters.Add("DEVICE_ID", TalkingDataGA.GetDeviceId());
         // skinCount() increments the stored counter as a side effect, so every popup shown adds
         // one to the event suffix.
-        TalkingDataGA.OnEvent("COUNT_NEW_SKIN" + skinCount(), paramss2);
+        TalkingDataGA.OnEvent("COUNT_NEW_SKIN" + skinCount(), countParameters);
     }
 
     /// <summary>
