@@ -58,7 +58,7 @@ public class MainPlay : MonoBehaviour
 
     public GameObject panleBallNumber;
     public GameObject panelTimer;
-    int _sucessCount=3;
+    int _successCount=3;
     LineRenderer lineRendererCurrent;
 
     public GameObject TopGrayBall;
@@ -93,7 +93,7 @@ public class MainPlay : MonoBehaviour
 
     private static int SuccessCount = 0;
     private static int FailCount = 0;
-    private static int ADInterva = 3;
+    private static int ADInterval = 3;
 
     GameObject Image_play_bg_success;
 
@@ -222,7 +222,7 @@ public class MainPlay : MonoBehaviour
     
         initTopBall();
 
-        txtTimer.text = _sucessCount.ToString();
+        txtTimer.text = _successCount.ToString();
         panelTimer.SetActive(false);
 
         // Units across the screen divided by 8: the world width of the orthographic view over 8.
@@ -245,7 +245,7 @@ public class MainPlay : MonoBehaviour
         panleBallNumber.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, levelBean.getBallCount()*30 + 25);
         for (int i = 0; i < levelBean.getBallCount(); i++)
         {
-            GameObject topObject = GameObject.Instantiate(TopGrayBall, new Vector3(i * 30+25, 0, 0), Quaternion.identity) as GameObject;
+            GameObject topObject = GameObject.Instantiate(TopGrayBall, new Vector3(i * 30+25, 0, 0), Quaternion.identity);
             
              topObject.transform.SetParent(panleBallNumber.transform, false);
             listTopBall.Add(topObject);
@@ -285,7 +285,7 @@ public class MainPlay : MonoBehaviour
         // LevelBean for the next level.
         LevelBean.CurrentLevel++;
         SceneManager.LoadScene("MainPlayScene");
-        destoryLine();
+        destroyLine();
     }
 
     void SetTimeOut()
@@ -299,14 +299,14 @@ public class MainPlay : MonoBehaviour
             return;
         }
 
-        // With _sucessCount 3 this runs at 1s and 2s after the last launch and shows 2, then 1.
+        // With _successCount 3 this runs at 1s and 2s after the last launch and shows 2, then 1.
         // The call at 3s shows 0 and schedules GameSuccess, so the win comes about 3.1s after the
         // last tap.
-        if (_timeCount < _sucessCount-1)
+        if (_timeCount < _successCount-1)
         {
             _timeCount++;
             playMusic("timeOut", Resources.Load<AudioClip>("Audios/count_down_music"), false);
-            txtTimer.text = (_sucessCount - _timeCount).ToString();
+            txtTimer.text = (_successCount - _timeCount).ToString();
             Invoke("SetTimeOut", 1);
             return;
         }
@@ -492,7 +492,7 @@ public class MainPlay : MonoBehaviour
         print("成功次数："+SuccessCount +"  失败次数："+FailCount);
 
         //触发广告显示
-        if (SuccessCount + FailCount > ADInterva)
+        if (SuccessCount + FailCount > ADInterval)
         {
             Invoke("showAd",1.2f);
         }     
@@ -587,7 +587,7 @@ public class MainPlay : MonoBehaviour
         {
             playMusic("push_ball", Resources.Load<AudioClip>("Audios/push_ball_music"), false);
 
-            GameObject ball = GameObject.Instantiate(RactBallObject, GetCurrentBall().StartPosition, Quaternion.identity) as GameObject;
+            GameObject ball = GameObject.Instantiate(RactBallObject, GetCurrentBall().StartPosition, Quaternion.identity);
             
             // Skin sprites alternate by index: even-numbered balls use "-1", odd-numbered ones use
             // "-2".
@@ -644,7 +644,7 @@ public class MainPlay : MonoBehaviour
             //轨迹图层绘制
             LineRenderer lineRenderer = 
                 GameObject.Instantiate(LineObject, new Vector3(0, 0, 0), Quaternion.identity)
-                .GetComponent<LineRenderer>() as LineRenderer;
+                .GetComponent<LineRenderer>();
 
             lineRenderer.startWidth = 0.08f;
             lineRenderer.endWidth = 0.08f;
@@ -659,22 +659,21 @@ public class MainPlay : MonoBehaviour
                 int linePointCount = 36;
                 CircleBallBean circleBall = (CircleBallBean)levelBean.listBall[i];
                 lineRenderer.positionCount = linePointCount + 1;
-                List<Vector3> listPosition = levelBean.listBall[i].ListPosition;
                 // 37 points for 36 segments, so the last point (j = 36, 360 degrees) closes the
                 // ring on the first. Sin on x and cos on y put the start at the top and trace
                 // clockwise.
                 for (int j = 0; j < linePointCount + 1; j++)
                 {
-                    float xX = Mathf.Sin((360F / linePointCount) * j * Mathf.Deg2Rad) * circleBall.R + circleBall.Center.x;
-                    float yY = Mathf.Cos((360F / linePointCount) * j * Mathf.Deg2Rad) * circleBall.R + circleBall.Center.y;
-                    lineRenderer.SetPosition(j, new Vector3(xX, yY, 0));
+                    float x = Mathf.Sin((360F / linePointCount) * j * Mathf.Deg2Rad) * circleBall.R + circleBall.Center.x;
+                    float y = Mathf.Cos((360F / linePointCount) * j * Mathf.Deg2Rad) * circleBall.R + circleBall.Center.y;
+                    lineRenderer.SetPosition(j, new Vector3(x, y, 0));
                 }
 
             }
             else
             {
                 List<Vector3> listPosition = levelBean.listBall[i].ListPosition;
-                // Non-circle tracks go into vectorLines so that destoryLine can release them
+                // Non-circle tracks go into vectorLines so that destroyLine can release them
                 // together.
                 VectorLine line = new VectorLine("onDrawableLine", listPosition, lineMaterial, 8, LineType.Continuous);
                 vectorLines.Add(line);
@@ -701,7 +700,7 @@ public class MainPlay : MonoBehaviour
                     //轨迹图层绘制
                     LineRenderer lineRenderer =
                         GameObject.Instantiate(LineObject, new Vector3(0, 0, 0), Quaternion.identity)
-                        .GetComponent<LineRenderer>() as LineRenderer;
+                        .GetComponent<LineRenderer>();
 
                     lineRenderer.startWidth = 0.08f;
                     lineRenderer.endWidth = 0.08f;
@@ -712,12 +711,11 @@ public class MainPlay : MonoBehaviour
                     int linePointCount = 36;
                     CircleBallBean circleBall = (CircleBallBean)levelBean.listAutoBall[i];
                     lineRenderer.positionCount = linePointCount + 1;
-                    List<Vector3> listPosition = levelBean.listAutoBall[i].ListPosition;
                     for (int j = 0; j < linePointCount + 1; j++)
                     {
-                        float xX = Mathf.Sin((360F / linePointCount) * j *Mathf.Deg2Rad) * circleBall.R + circleBall.Center.x;
-                        float yY = Mathf.Cos((360F / linePointCount) * j * Mathf.Deg2Rad) * circleBall.R + circleBall.Center.y;
-                        lineRenderer.SetPosition(j, new Vector3(xX, yY, 0));
+                        float x = Mathf.Sin((360F / linePointCount) * j *Mathf.Deg2Rad) * circleBall.R + circleBall.Center.x;
+                        float y = Mathf.Cos((360F / linePointCount) * j * Mathf.Deg2Rad) * circleBall.R + circleBall.Center.y;
+                        lineRenderer.SetPosition(j, new Vector3(x, y, 0));
                     }
                 }
                 else
@@ -730,7 +728,7 @@ public class MainPlay : MonoBehaviour
                 }
             }
 
-            GameObject ball = GameObject.Instantiate(RactBallObject, levelBean.listAutoBall[i].StartPosition, Quaternion.identity) as GameObject;
+            GameObject ball = GameObject.Instantiate(RactBallObject, levelBean.listAutoBall[i].StartPosition, Quaternion.identity);
 
             // The skin is picked from CurrentBallIndex, not i. On the first call the index is 0,
             // so every auto ball gets the "-1" sprite.
@@ -744,7 +742,7 @@ public class MainPlay : MonoBehaviour
     //绘制当前的小球路径
     private List<VectorLine> vectorLines = new List<VectorLine>();
 
-    void onDrawCurentLine()
+    void onDrawCurrentLine()
     {
         // The old black circle track is replaced only when start balls are drawn.
         if (lineRendererCurrent != null  && isStartBall)
@@ -767,7 +765,7 @@ public class MainPlay : MonoBehaviour
         GameObject lineCurr = GameObject.Instantiate(LineObject, new Vector3(0, 0, 0), Quaternion.identity);
         List<Vector3> listPosition = GetCurrentBall().ListPosition;
 
-        lineRendererCurrent = lineCurr.GetComponent<LineRenderer>() as LineRenderer;
+        lineRendererCurrent = lineCurr.GetComponent<LineRenderer>();
 
         lineRendererCurrent.startWidth = 0.08f;
         lineRendererCurrent.endWidth = 0.08f;
@@ -785,9 +783,9 @@ public class MainPlay : MonoBehaviour
 
             for (int j = 0; j < linePointCount + 1; j++)
             {
-                float xX = Mathf.Sin((360F / linePointCount) * j *Mathf.Deg2Rad) * circleBall.R + circleBall.Center.x;
-                float yY = Mathf.Cos((360F / linePointCount) * j * Mathf.Deg2Rad) * circleBall.R + circleBall.Center.y;
-                lineRendererCurrent.SetPosition(j, new Vector3(xX, yY, 0));
+                float x = Mathf.Sin((360F / linePointCount) * j *Mathf.Deg2Rad) * circleBall.R + circleBall.Center.x;
+                float y = Mathf.Cos((360F / linePointCount) * j * Mathf.Deg2Rad) * circleBall.R + circleBall.Center.y;
+                lineRendererCurrent.SetPosition(j, new Vector3(x, y, 0));
             }
         }
         else
@@ -812,7 +810,7 @@ public class MainPlay : MonoBehaviour
 
         if (startBall == null && isStartBall)
         {
-            startBall = GameObject.Instantiate(startBallObject, GetCurrentBall().StartPosition, Quaternion.identity) as GameObject;
+            startBall = GameObject.Instantiate(startBallObject, GetCurrentBall().StartPosition, Quaternion.identity);
 
         }
 
@@ -832,7 +830,7 @@ public class MainPlay : MonoBehaviour
                 Destroy(startBall);
                 startBall = null;
             }
-            onDrawCurentLine();
+            onDrawCurrentLine();
         }
     }
 
@@ -891,7 +889,7 @@ public class MainPlay : MonoBehaviour
 
    VectorLine currentCircleLine;
 
-    public void destoryLine()
+    public void destroyLine()
     {
         if (vectorLines != null)
         {
@@ -901,7 +899,7 @@ public class MainPlay : MonoBehaviour
     //退出Play界面的时候，触发关闭音频方法
     private void OnDestroy()
     {
-        destoryLine();
+        destroyLine();
         AudioManager.Instance.clearAll();
     }
 
