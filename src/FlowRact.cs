@@ -22,8 +22,8 @@ public class FlowRact : MonoBehaviour
     private bool isRun = false;
     private BallBean ball;
     private Rigidbody2D mRigidbody;
-    private Vector3 posCamara;
-    private Vector3 startPostion;
+    private Vector3 posCamera;
+    private Vector3 startPosition;
     private Vector3 endPosition;
 
     float lerp = 0.1f;
@@ -31,7 +31,7 @@ public class FlowRact : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        posCamara = Camera.main.WorldToViewportPoint(transform.position);
+        posCamera = Camera.main.WorldToViewportPoint(transform.position);
     }
 
     void Awake()
@@ -93,7 +93,7 @@ public class FlowRact : MonoBehaviour
             {
                 if (ball.ballType == BallBean.BallType.TypeCircle)
                 {
-                    CircleRunUpdate1();
+                    CircleRunUpdateRotate();
                 }
                 else
                 {
@@ -116,9 +116,8 @@ public class FlowRact : MonoBehaviour
     /// <summary>
     /// 位移方式（1）
     /// </summary>
-    private void StraightRunUpdate1()
+    private void StraightRunUpdateMove()
     {
-        Vector3 v = new Vector3(0, 0, 0);
         mRigidbody.MovePosition(Vector3.MoveTowards(mRigidbody.position, listPaths[num], speed * Time.deltaTime));
         if (System.Math.Abs(mRigidbody.position.x - listPaths[num].x) < 0.02 && System.Math.Abs(mRigidbody.position.y - listPaths[num].y) < 0.02)
         {
@@ -155,8 +154,7 @@ public class FlowRact : MonoBehaviour
         {
             // Pause zeroes velocity but keeps m_forceHit_last, so motion resumes at the same
             // velocity.
-            Vector2 hitVector2 = new Vector2(0, 0);
-            mRigidbody.velocity = hitVector2;
+            mRigidbody.velocity = new Vector2(0, 0);
         }
         else
         {
@@ -173,8 +171,7 @@ public class FlowRact : MonoBehaviour
                 float distance = Vector3.Distance(listPaths[num], mRigidbody.position);
                 // Unit direction times speed. Example: target 3 right and 4 up, speed 5: distance
                 // 5, velocity (3, 4).
-                Vector2 hitVector2 = new Vector2(listPaths[num].x - mRigidbody.position.x, listPaths[num].y - mRigidbody.position.y) / distance * speed;
-                mRigidbody.velocity = hitVector2;
+                mRigidbody.velocity = new Vector2(listPaths[num].x - mRigidbody.position.x, listPaths[num].y - mRigidbody.position.y) / distance * speed;
                 //保存本次的速度，用于下次刷新的时候保证速度不变
                 m_forceHit_last = mRigidbody.velocity;
             }
@@ -192,39 +189,39 @@ public class FlowRact : MonoBehaviour
         // An axis counts as reached when the ball is less than lerp (0.1) short of the target in
         // its direction of travel, or has passed it; zero velocity on an axis is treated as moving
         // negative.
-        bool b1 = false;
-        bool b2 = false;
+        bool reachedX = false;
+        bool reachedY = false;
        
         if (mRigidbody.velocity.x > 0)
         {
             if (listPaths[num].x - mRigidbody.position.x < lerp)
             {
         
-                b1 = true;
+                reachedX = true;
             }
         }
         else
         {
             if (mRigidbody.position.x - listPaths[num].x < lerp)
             {
-                b1 = true;
+                reachedX = true;
             }
         }
         if (mRigidbody.velocity.y > 0)
         {
             if (listPaths[num].y - mRigidbody.position.y < lerp)
             {
-                b2 = true;
+                reachedY = true;
             }
         }
         else
         {
             if (mRigidbody.position.y - listPaths[num].y < lerp)
             {
-                b2 = true;
+                reachedY = true;
             }
         }
-        if (b1 && b2)
+        if (reachedX && reachedY)
         {
             return true;
         }
@@ -233,7 +230,7 @@ public class FlowRact : MonoBehaviour
     /// <summary>
     /// 移动方式一
     /// </summary>
-    private void CircleRunUpdate()
+    private void CircleRunUpdateMove()
     {
         CircleBallBean ball = (CircleBallBean)this.ball;
         // w is in radians and speed in radians per second here.
@@ -246,7 +243,7 @@ public class FlowRact : MonoBehaviour
     /// <summary>
     /// 移动方式二
     /// </summary>
-    private void CircleRunUpdate1()
+    private void CircleRunUpdateRotate()
     {
         if (!MainPlay.GetInstance().IsGamePause())
         {
