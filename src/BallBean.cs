@@ -27,12 +27,12 @@ public class BallBean
     public BallType ballType ;
     private bool isLoadPath = true;
     private float speed = 5;
-    protected float vetorRate=1.0f;
+    protected float vectorRate=1.0f;
     public BallBean() {
         // Scales a 9-unit-wide layout to the camera's visible world width. Example:
         // orthographicSize 5 on 1080x1920 gives 10*0.5625/9 = 0.625, so speed becomes 3.125.
-        vetorRate =  UnityEngine.Camera.main.orthographicSize *2* Screen.width*1.0f/Screen.height/9.0f;
-        speed = vetorRate * speed;
+        vectorRate =  UnityEngine.Camera.main.orthographicSize *2* Screen.width*1.0f/Screen.height/9.0f;
+        speed = vectorRate * speed;
         listPosition = new List<Vector3>();
 
     }
@@ -41,7 +41,7 @@ public class BallBean
     /// Direction in degrees from the first to the second path point, in -180..180; at least two
     /// points are needed. Example: dx -1, dy -1 gives -135.
     /// </summary>
-    public float getRotaion()
+    public float getRotation()
     {
         float angle = 0.0f;
         float x = listPosition[1].x - listPosition[0].x;
@@ -89,10 +89,10 @@ public class BallBean
         return angle;
     }
 
-    public void addPostion(Vector3 v) {
+    public void addPosition(Vector3 v) {
         // Points are given in layout units and scaled here, so callers pass unscaled values; the
         // start position always follows the first point.
-        listPosition.Add(v* vetorRate);
+        listPosition.Add(v* vectorRate);
         startPosition = listPosition[0];
     }
 
@@ -103,17 +103,17 @@ public class BallBean
     public void addRang(float x,float y ,bool isCW) {
         if (isCW)
         {
-            addPostion(new Vector3(x, y, 0));
-            addPostion(new Vector3(x, -y, 0));
-            addPostion(new Vector3(-x, -y, 0));
-            addPostion(new Vector3(-x, y, 0));
+            addPosition(new Vector3(x, y, 0));
+            addPosition(new Vector3(x, -y, 0));
+            addPosition(new Vector3(-x, -y, 0));
+            addPosition(new Vector3(-x, y, 0));
         }
         else
         {
-            addPostion(new Vector3(x, y, 0));
-            addPostion(new Vector3(-x, y, 0));
-            addPostion(new Vector3(-x, -y, 0));
-            addPostion(new Vector3(x, -y, 0));
+            addPosition(new Vector3(x, y, 0));
+            addPosition(new Vector3(-x, y, 0));
+            addPosition(new Vector3(-x, -y, 0));
+            addPosition(new Vector3(x, -y, 0));
         }
         startPosition = listPosition[0];
     }

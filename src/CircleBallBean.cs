@@ -12,20 +12,20 @@ public class CircleBallBean : BallBean
     /// </summary>
     public CircleBallBean( float r, Vector3 vectorCenter, float angle)
     {
-        vectorCenter.x *= vetorRate;
-        vectorCenter.y *= vetorRate;
-        r = r* vetorRate;
+        vectorCenter.x *= vectorRate;
+        vectorCenter.y *= vectorRate;
+        r = r* vectorRate;
         ballType = BallType.TypeCircle;
         this.Center = vectorCenter;
         this.Startangle = angle/180*Mathf.PI;
 
         this.R = r;
         this.startPosition = new Vector3(Mathf.Cos(Startangle) * r + vectorCenter.x, Mathf.Sin(Startangle) * r + vectorCenter.y);
-        // Used as degrees per frame by RotateAround, so it is not scaled by vetorRate.
+        // Used as degrees per frame by RotateAround, so it is not scaled by vectorRate.
         this.Speed = 2;
         listPosition = new List<Vector3>();
         listPosition.Add(startPosition);
-        // A second point 0.02 rad further on lets getRotaion return the tangent direction.
+        // A second point 0.02 rad further on lets getRotation return the tangent direction.
         listPosition.Add(new Vector3(Mathf.Cos(startangle+0.02f) * R + Center.x, Mathf.Sin(startangle + 0.02f ) * R + Center.y, 0));
          
     }

@@ -208,7 +208,7 @@ public partial class LevelBean
             BallBean ball = new BallBean();
             for (int j = 0; j < xy.Length; j += 2)
             {
-                ball.addPostion(new Vector3(xy[j], xy[j + 1], 0));
+                ball.addPosition(new Vector3(xy[j], xy[j + 1], 0));
             }
             list.Add(ball);
         }

@@ -823,7 +823,7 @@ public class MainPlay : MonoBehaviour
                 startBall.transform.position = GetCurrentBall().StartPosition;
 
                 //2017-09-17 避免将小球转向误认为：整体图形矩形框的旋转
-                startBall.transform.Rotate(new Vector3(0,0,1), GetCurrentBall().getRotaion()+90);
+                startBall.transform.Rotate(new Vector3(0,0,1), GetCurrentBall().getRotation()+90);
             }
             else
             {

@@ -109,9 +109,9 @@ public class RuleTests : GameTest
         for (int i = 0; i < cases.GetLength(0); i++)
         {
             BallBean ball = new BallBean();
-            ball.addPostion(new Vector3(0, 0));
-            ball.addPostion(new Vector3(cases[i, 0], cases[i, 1]));
-            Assert.Equal(cases[i, 2], ball.getRotaion(), 3);
+            ball.addPosition(new Vector3(0, 0));
+            ball.addPosition(new Vector3(cases[i, 0], cases[i, 1]));
+            Assert.Equal(cases[i, 2], ball.getRotation(), 3);
         }
     }
 
