@@ -40,7 +40,7 @@ public class CubeEventItemBind : MonoBehaviour
         // clicks.
         if (LevelBean.GetLevelMax() >= this.paramStr)
         {
-            UIEventListener.Get(itemObj).onClick = loadPlaySence;
+            UIEventListener.Get(itemObj).onClick = loadPlayScene;
             // From level 55 up the collider is off for the first second, then ONEnable turns it
             // back on.
             if (this.paramStr >= 55)
@@ -52,7 +52,7 @@ public class CubeEventItemBind : MonoBehaviour
         }
     }
 
-    public void loadPlaySence(GameObject obj)
+    public void loadPlayScene(GameObject obj)
     {
         // The chosen level must be stored before the scene load.
         LevelBean.CurrentLevel = this.paramStr;

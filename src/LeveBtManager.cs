@@ -19,7 +19,7 @@ public class LeveBtManager : MonoBehaviour
         UIEventListener.Get(bt_left_level).onClick = loadAllLevel;
         bt_self = GameObject.Find("all_level_self");
         UIEventListener.Get(bt_self).onClick = loadPiFu;
-        UIEventListener.Get(GameObject.Find("back_home")).onClick = loadHomeSence;
+        UIEventListener.Get(GameObject.Find("back_home")).onClick = loadHomeScene;
         UIEventListener.Get(GameObject.Find("back_home_right_level")).onClick = doPayNoads;
         // isSkin is never reset here, so later loads of this scene also open on the skin tab until
         // something clears it.
@@ -29,7 +29,7 @@ public class LeveBtManager : MonoBehaviour
         }
     }
 
-    public void loadHomeSence(GameObject obj)
+    public void loadHomeScene(GameObject obj)
     {
         SceneManager.LoadScene("WelcomeScene");
     }
@@ -43,21 +43,21 @@ public class LeveBtManager : MonoBehaviour
     {
         bt_left_level.GetComponent<UITexture>().mainTexture = Resources.Load("selet_level_btn_1", typeof(Texture)) as Texture;
         bt_self.GetComponent<UITexture>().mainTexture = Resources.Load("select_ball_btn_2", typeof(Texture)) as Texture;
-        NguiGameManager2 levelzd = bt_left_level.GetComponent<NguiGameManager2>();
+        NguiGameManager2 oldLevelGrid = bt_left_level.GetComponent<NguiGameManager2>();
         // Old grid items are cleared and the previous generator is destroyed before a new one is
         // added, so the two tabs never build into the same view.
         NGUITools.DestroyChildren(GameObject.Find("Scroll View").transform);
-        if (levelzd != null)
+        if (oldLevelGrid != null)
         {
             Destroy(bt_left_level.GetComponent<NguiGameManager2>());
         }
-        NguiGameManager2 levelz = bt_left_level.AddComponent<NguiGameManager2>();
-        levelz.xColumns = 3;
-        levelz.yRow = 3;
-        levelz.cityCount = 8;
-        levelz.parentTransForm = GameObject.Find("Scroll View").transform;
-        levelz.cityTitlePrefab = (GameObject)Resources.Load("LevelReloadPrefab/CityGuiItem", typeof(GameObject));
-        levelz.gridPrefab = (GameObject)Resources.Load("LevelReloadPrefab/NguiLevelUnLock", typeof(GameObject));
+        NguiGameManager2 levelGrid = bt_left_level.AddComponent<NguiGameManager2>();
+        levelGrid.xColumns = 3;
+        levelGrid.yRow = 3;
+        levelGrid.cityCount = 8;
+        levelGrid.parentTransForm = GameObject.Find("Scroll View").transform;
+        levelGrid.cityTitlePrefab = (GameObject)Resources.Load("LevelReloadPrefab/CityGuiItem", typeof(GameObject));
+        levelGrid.gridPrefab = (GameObject)Resources.Load("LevelReloadPrefab/NguiLevelUnLock", typeof(GameObject));
         GameObject.Find("Scroll View").transform.position = new Vector3(0, 0, 0);
         UIPanel panel= GameObject.Find("Scroll View").GetComponent<UIPanel>();
         // Both tabs use the same clip window and scroll reset, so switching tabs always starts at
@@ -70,19 +70,19 @@ public class LeveBtManager : MonoBehaviour
     {
         bt_left_level.GetComponent<UITexture>().mainTexture = Resources.Load("selet_level_btn_2", typeof(Texture)) as Texture;
         bt_self.GetComponent<UITexture>().mainTexture = Resources.Load("select_ball_btn_1", typeof(Texture)) as Texture;
-        LevelPiFuScript levelzd = bt_self.GetComponent<LevelPiFuScript>();
+        LevelPiFuScript oldSkinGrid = bt_self.GetComponent<LevelPiFuScript>();
         NGUITools.DestroyChildren(GameObject.Find("Scroll View").transform);
-        if (levelzd != null)
+        if (oldSkinGrid != null)
         {
             Destroy(bt_self.GetComponent<LevelPiFuScript>());
         }
-        LevelPiFuScript levelz = bt_self.AddComponent<LevelPiFuScript>();
-        levelz.xColumns = 3;
+        LevelPiFuScript skinGrid = bt_self.AddComponent<LevelPiFuScript>();
+        skinGrid.xColumns = 3;
         // 3 columns by 17 rows allows up to 51 skin cells on one page.
-        levelz.yRow = 17;
-        levelz.cityCount = 1;
-        levelz.parentTransForm = GameObject.Find("Scroll View").transform;
-        levelz.gridPrefab = (GameObject)Resources.Load("LevelReloadPrefab/NguiPiFuPrefab", typeof(GameObject));
+        skinGrid.yRow = 17;
+        skinGrid.cityCount = 1;
+        skinGrid.parentTransForm = GameObject.Find("Scroll View").transform;
+        skinGrid.gridPrefab = (GameObject)Resources.Load("LevelReloadPrefab/NguiPiFuPrefab", typeof(GameObject));
         GameObject.Find("Scroll View").transform.position = new Vector3(0, 0, 0);
         UIPanel panel = GameObject.Find("Scroll View").GetComponent<UIPanel>();
         panel.clipRange = new Vector4(0, -110, 640, 900);
@@ -105,10 +105,8 @@ public class LeveBtManager : MonoBehaviour
             GameObject obj = GameObject.Find("load_yellow_bg");
             UITexture texture = obj.GetComponent<UITexture>();
             texture.mainTexture = Resources.Load("load_yellow_" + max, typeof(Texture)) as Texture;
-            UIWidget widget = texture.GetComponent<UIWidget>();
             obj.transform.localScale = new Vector3(max, 1, 1);
             obj.transform.localPosition = new Vector3(-228, 465, 0);
-            RectTransform size = obj.GetComponent<RectTransform>();
         }
 
         

@@ -53,8 +53,8 @@ public class LevelPiFuScript : MonoBehaviour
                     // The first cell of each page (i=0, k=0) sets startY, so the loop order must
                     // visit it before the other cells of that page.
                     Vector3 position = currectPosition(i, k, start);  //返回控件的位置  
-                    GameObject go = GameObject.Instantiate(gridPrefab, position, Quaternion.identity) as GameObject;
-                    go.gameObject.name = "NguiPifuPrefab_" + index;
+                    GameObject go = GameObject.Instantiate(gridPrefab, position, Quaternion.identity);
+                    go.name = "NguiPifuPrefab_" + index;
                     go.transform.SetParent(parentTransForm);
 
                     // The smaller layout applies only at exactly 1125 pixels wide; every other
@@ -77,8 +77,8 @@ public class LevelPiFuScript : MonoBehaviour
                     go.transform.Find("level_text_gui").GetComponent<UILabel>().text = (k * xColumns + (i + 1) + xColumns * yRow * start).ToString();
 
                     // Texture show
-                    UITexture t1 = go.transform.Find("Texture_Ball1").GetComponent<UITexture>();
-                    UITexture t2 = go.transform.Find("Texture_Ball2").GetComponent<UITexture>();
+                    UITexture ball1Texture = go.transform.Find("Texture_Ball1").GetComponent<UITexture>();
+                    UITexture ball2Texture = go.transform.Find("Texture_Ball2").GetComponent<UITexture>();
 
 
                     // Reuses a bind component if the prefab already carries one.
@@ -92,18 +92,16 @@ public class LevelPiFuScript : MonoBehaviour
 
                     // Textures come from Resources as "skin/<index>-1" and "skin/<index>-2"; a
                     // missing asset leaves the texture null.
-                    string str1 = "skin/" + index + "-" + 1;
-                    string str2 = "skin/" + index + "-" + 2;
-                    t1.mainTexture = (Resources.Load(str1, typeof(Texture)) as Texture);
-                    t2.mainTexture = (Resources.Load(str2, typeof(Texture)) as Texture);
+                    ball1Texture.mainTexture = (Resources.Load("skin/" + index + "-1", typeof(Texture)) as Texture);
+                    ball2Texture.mainTexture = (Resources.Load("skin/" + index + "-2", typeof(Texture)) as Texture);
 
 
-                    ItemManager GenericData = Resources.Load<ItemManager>("DataAssets/Item");
-                    if (GenericData != null && GenericData.dataArray != null && GenericData.dataArray.Length > 0)
+                    ItemManager itemManager = Resources.Load<ItemManager>("DataAssets/Item");
+                    if (itemManager != null && itemManager.dataArray != null && itemManager.dataArray.Length > 0)
                     {
                         // Index is one-based, so dataArray needs at least as many entries as cells
                         // created.
-                        bindItem.iteminfo = GenericData.dataArray[index - 1];
+                        bindItem.iteminfo = itemManager.dataArray[index - 1];
 
                         Transform item_name = go.transform.Find("level_ball_name");
                         item_name.GetComponent<UILabel>().text = bindItem.iteminfo.itemNameEn;
@@ -149,10 +147,8 @@ public class LevelPiFuScript : MonoBehaviour
                     startY = startY - 1.4f * z * 650;
                 }
             }
-            Vector3 v = new Vector3(0, startY, 0);
-            return v;
+            return new Vector3(0, startY, 0);
         }
-        Vector3 v2 = this.parentTransForm.position;
 
         if ((Screen.width == 1125))
         {

@@ -71,14 +71,14 @@ public class NguiGameManager2 : MonoBehaviour
                     // The level number is 1-based across all cities: a row-major index within a
                     // city plus one full city per i. Example: 3 columns and 5 rows put city 1, row
                     // 0, column 0 at 1+15=16.
-                    int paramStr = (j * xColumns + (k + 1)) + xColumns * yRow * i;
+                    int levelNumber = (j * xColumns + (k + 1)) + xColumns * yRow * i;
                     // Levels at or below the stored maximum get the open prefab; higher ones get
                     // the lock prefab.
-                    if (paramStr < LevelBean.GetLevelMax())
+                    if (levelNumber < LevelBean.GetLevelMax())
                     {
                         currentGridPrefab = gridPrefab;
                     }
-                    else if (paramStr == LevelBean.GetLevelMax())
+                    else if (levelNumber == LevelBean.GetLevelMax())
                     {
                         currentGridPrefab = gridPrefab;
                     }
@@ -110,7 +110,7 @@ public class NguiGameManager2 : MonoBehaviour
 
                     // No grid is drawn beyond level 150; the return also stops the creation of any
                     // later city titles.
-                    if (paramStr > 150)
+                    if (levelNumber > 150)
                     {
                         return;
                     }
@@ -122,13 +122,13 @@ public class NguiGameManager2 : MonoBehaviour
                     gridChild.transform.SetParent(parentTransForm);
 
                     // Only open levels 1-9, below the maximum, have their own background sprites.
-                    if (paramStr < LevelBean.GetLevelMax() && (paramStr <= 9))
+                    if (levelNumber < LevelBean.GetLevelMax() && (levelNumber <= 9))
                     {
-                        gridChild.transform.Find("level_bg").GetComponent<UI2DSprite>().sprite2D = Resources.Load("LevelBg/level_bg" + paramStr, typeof(Sprite)) as Sprite;
+                        gridChild.transform.Find("level_bg").GetComponent<UI2DSprite>().sprite2D = Resources.Load("LevelBg/level_bg" + levelNumber, typeof(Sprite)) as Sprite;
 
                     }
                     // The newest unlocked level hides the completed check mark.
-                    if (paramStr == LevelBean.GetLevelMax())
+                    if (levelNumber == LevelBean.GetLevelMax())
                     {
                         gridChild.transform.Find("icon_right_ok").gameObject.SetActive(false);
                     }
@@ -154,7 +154,7 @@ public class NguiGameManager2 : MonoBehaviour
                     {
                         cubeEventBind = gridChild.AddComponent<CubeEventItemBind>();
                     }
-                    cubeEventBind.paramStr = paramStr;
+                    cubeEventBind.paramStr = levelNumber;
                 }
             }
         }
@@ -197,7 +197,6 @@ public class NguiGameManager2 : MonoBehaviour
         }
         else
         {
-            var parentPos = parentTransForm.position;
             //增加菜单栏高度，2017-11-18
             if (Screen.width == 1125)
             {
