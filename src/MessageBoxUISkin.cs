@@ -24,9 +24,7 @@ public class MessageBoxUISkin
     {
 
         this.item = item;
-        UnityEngine.Object imgObj = Resources.Load("LevelReloadPrefab/ads_pop_new_skin");
-
-        messageBox = UnityEngine.Object.Instantiate(imgObj) as GameObject;
+        messageBox = UnityEngine.Object.Instantiate(Resources.Load("LevelReloadPrefab/ads_pop_new_skin")) as GameObject;
         messageBox.transform.parent = GameUtils.Instance().UiRoot.transform;
         messageBox.transform.localPosition = Vector3.zero;
         messageBox.transform.localScale = Vector3.one;
@@ -62,7 +60,7 @@ public class MessageBoxUISkin
     void OnCancelClick()
     {
         // The skin is saved before onCancel runs, so the callback already sees the new value.
-        BallBean.SaveSkin((int)item.itemId);
+        BallBean.SaveSkin(item.itemId);
         if (m_dialogInfo.onCancel != null)
         {
             m_dialogInfo.onCancel();

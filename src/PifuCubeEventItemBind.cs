@@ -12,7 +12,7 @@ public class PifuCubeEventItemBind : MonoBehaviour {
 	public Data.Item iteminfo;//cube每一个玩具信息
 
 	 private GameObject itemObj;//cube物体
-    private GameObject bt_zhuagnbei;
+    private GameObject bt_zhuangbei;
     static private JalvabexAdScript adScript;
     /// <summary>
     /// Skin number, stored by SaveSkin and used as the active-ad counter key; it is matched against
@@ -86,10 +86,10 @@ public class PifuCubeEventItemBind : MonoBehaviour {
 	
 		else if (iteminfo.itemTypeName.Equals ("通关")) {
           
-            string defalutTextEn=  iteminfo.default_lock_text_en;
+            string defaultTextEn=  iteminfo.default_lock_text_en;
             // The level text starts at index 5, so the lock text needs at least five leading
             // characters and then digits only; other text makes uint.Parse throw.
-            string levelText = defalutTextEn.Substring(5, defalutTextEn.Length - 5);
+            string levelText = defaultTextEn.Substring(5, defaultTextEn.Length - 5);
             uint levelTextUint = uint.Parse(levelText);
             // The skin unlocks once the needed level is at or below the highest level reached.
             if (levelTextUint <= LevelBean.GetLevelMax())
@@ -417,8 +417,7 @@ public class PifuCubeEventItemBind : MonoBehaviour {
             UIEventListener.Get(itemObj.transform.Find("zhuangbei_texture").gameObject).onClick = setBallStatus;
         }
         Debug.Log("广告播放成功，计数清0");
-        // ToString followed by int.Parse hands the item id over as an int.
-        GameUtils.Instance().showGetNewPopWindow(GameUtils.TYPE_SEE_ADS, int.Parse(iteminfo.itemId.ToString()));
+        GameUtils.Instance().showGetNewPopWindow(GameUtils.TYPE_SEE_ADS, iteminfo.itemId);
     }
 
 }

@@ -194,7 +194,7 @@ public class PopManager : MonoBehaviour
                     Button_Ads_Bt.onClick.RemoveAllListeners();
                     Button_Ads_Bt.onClick.AddListener(OnUseSkinClick);
 
-                    GameUtils.Instance().showGetNewPopWindow(GameUtils.TYPE_SEE_ADS, int.Parse(positionNextSkin.ToString()));
+                    GameUtils.Instance().showGetNewPopWindow(GameUtils.TYPE_SEE_ADS, positionNextSkin);
                 }
                 else
                 {
