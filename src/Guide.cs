@@ -98,7 +98,7 @@ public class Guide : MonoBehaviour {
     }
 
 	public void OnNext(){
-		switch ( (int)step ){
+		switch ( step ){
 		case 1:
 			break;
 		}

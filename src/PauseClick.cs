@@ -13,15 +13,10 @@ public class PauseClick : MonoBehaviour
 	}
    void OnClick()
     {
-        GameObject cubeobj = GameObject.Find("Cube");
-        GameObject cubetag = GameObject.FindWithTag("Finish");
-        GameObject[] cubetags = GameObject.FindGameObjectsWithTag("Finish");
         Debug.Log("Button Clicked. ClickHandler2.");
-        // The child must be named "bg_third" and carry a UI Image, or this throws; the three
-        // lookups above are not used.
-        UnityEngine.UI.Image bg_first = transform.Find("bg_third").GetComponent<UnityEngine.UI.Image>();
-        Sprite bg_res = Resources.Load("ball_show_bg", typeof(Sprite)) as Sprite;
-        bg_first.sprite = bg_res;
+        // The child must be named "bg_third" and carry a UI Image, or this throws.
+        UnityEngine.UI.Image bg_third = transform.Find("bg_third").GetComponent<UnityEngine.UI.Image>();
+        bg_third.sprite = Resources.Load("ball_show_bg", typeof(Sprite)) as Sprite;
     }
     void Update()
     {
@@ -31,9 +26,8 @@ public class PauseClick : MonoBehaviour
     public void Click()
     {
         // Swaps the "icon" child's sprite for the same resource OnClick uses.
-        UnityEngine.UI.Image bg_first = transform.Find("icon").GetComponent<UnityEngine.UI.Image>();
-        Sprite bg_res = Resources.Load("ball_show_bg", typeof(Sprite)) as Sprite;
-        bg_first.sprite = bg_res;
+        UnityEngine.UI.Image icon = transform.Find("icon").GetComponent<UnityEngine.UI.Image>();
+        icon.sprite = Resources.Load("ball_show_bg", typeof(Sprite)) as Sprite;
 
     }
     public void showTime()

@@ -19,12 +19,12 @@ public class Test : MonoBehaviour
         tableGrid.repositionNow = true;
         for (int i = 0; i < 3; i++)
         {
-            GameObject gambj = GameObject.Instantiate(gamBallItem, transform);
-            gambj.transform.position = nextSpanPosition;
+            GameObject ballItem = GameObject.Instantiate(gamBallItem, transform);
+            ballItem.transform.position = nextSpanPosition;
             // Steps 2 units right and forces z to 0; from (0,1,5) the three items sit at (0,1,5),
             // (2,1,0), (4,1,0).
             nextSpanPosition = new Vector3(nextSpanPosition.x + 2, nextSpanPosition.y  , 0);
-            gambj.layer = 8;
+            ballItem.layer = 8;
         }
 
     }
