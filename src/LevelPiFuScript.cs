@@ -74,7 +74,7 @@ public class LevelPiFuScript : MonoBehaviour
                     // After parenting, this local position replaces the world position given to
                     // Instantiate.
                     go.transform.localPosition = position;  //返回控件的位置
-                    go.transform.Find("level_text_gui").GetComponent<UILabel>().text = (k * xColumns + (i + 1) + xColumns * yRow * start).ToString();
+                    go.transform.Find("level_text_gui").GetComponent<UILabel>().text = index.ToString();
 
                     // Texture show
                     UITexture ball1Texture = go.transform.Find("Texture_Ball1").GetComponent<UITexture>();

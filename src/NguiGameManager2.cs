@@ -146,7 +146,7 @@ public class NguiGameManager2 : MonoBehaviour
                     }
                     gridChild.transform.localPosition = temp;
 
-                    gridChild.transform.Find("level_text_gui").GetComponent<UILabel>().text = (j * xColumns + (k + 1) + xColumns * yRow * i).ToString();
+                    gridChild.transform.Find("level_text_gui").GetComponent<UILabel>().text = levelNumber.ToString();
 
                     //2017-9-16 绑定响应
                     CubeEventItemBind cubeEventBind = gridChild.GetComponent<CubeEventItemBind>();
